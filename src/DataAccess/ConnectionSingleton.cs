@@ -1,0 +1,54 @@
+using System;
+
+
+namespace OccupationMonitorLib.DataAccess
+{
+    /// <summary>
+    /// This class handles any connections to Oracle database
+    /// </summary>
+    class ConnectionSingleton
+    {
+        
+        /// <summary>
+        /// Lazily created and not synchronised, so two threads reading Instance at the same time
+        /// can each create an object.
+        /// </summary>
+        private static ConnectionSingleton _instance = null;
+
+        /// <summary>
+        /// String for connecting to Oracle
+        /// </summary>
+        public string ConnectionString { get; set; }
+                     
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        private ConnectionSingleton(){}
+
+        /// <summary>
+        /// Instance property (singleton)
+        /// </summary>
+        public static ConnectionSingleton Instance
+        {
+            // Creates the instance on first access; every later call returns that same object.
+            get 
+            {
+                if (_instance == null)
+                {
+                    _instance = new ConnectionSingleton();
+                }
+                return _instance;
+            }
+        }
+        
+        internal string Connection
+        {
+            // Always returns an empty string, whatever ConnectionString holds.
+            get { return string.Empty; }
+        }
+
+        private void Reconnect()
+        {
+        }
+    }
+}
