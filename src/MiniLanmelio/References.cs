@@ -68,4 +68,84 @@ namespace OccupationMonitorLib.MiniLanmelio {
         [EnumMember]
         Maintenance = 4,
     }
+
+    [DataContract(Name = "MapLocality", Namespace = "http://schemas.datacontract.org/2004/07/LanmelioSDK.DataContracts")]
+    public class MapLocality {
+        [DataMember]
+        public long Id { get; set; }
+
+        [DataMember]
+        public string Name { get; set; }
+
+        [DataMember]
+        public double Width { get; set; }
+
+        [DataMember]
+        public double Height { get; set; }
+
+        [DataMember]
+        public MapStudyroom[] Studyrooms { get; set; }
+    }
+
+    [DataContract(Name = "MapStudyroom", Namespace = "http://schemas.datacontract.org/2004/07/LanmelioSDK.DataContracts")]
+    public class MapStudyroom {
+        [DataMember]
+        public MapObject RootMapObject { get; set; }
+    }
+
+    /// <summary>
+    /// A study room, workstation or label of a map; Data holds a workstation's id (long) or a
+    /// label's text, and only study rooms have Children.
+    /// </summary>
+    [DataContract(Name = "MapObject", Namespace = "http://schemas.datacontract.org/2004/07/LanmelioSDK.DataContracts")]
+    public class MapObject {
+        [DataMember]
+        public MapObjectType ObjectType { get; set; }
+
+        [DataMember]
+        public object Data { get; set; }
+
+        [DataMember]
+        public double X { get; set; }
+
+        [DataMember]
+        public double Y { get; set; }
+
+        [DataMember]
+        public double Width { get; set; }
+
+        [DataMember]
+        public double Height { get; set; }
+
+        [DataMember]
+        public MapObject[] Children { get; set; }
+    }
+
+    [DataContract(Name = "WorkstationStatus", Namespace = "http://schemas.datacontract.org/2004/07/LanmelioSDK.DataContracts")]
+    public class WorkstationStatus {
+        [DataMember]
+        public WorkstationStatusEnum StatusValue { get; set; }
+    }
+
+    [DataContract(Name = "Reservation", Namespace = "http://schemas.datacontract.org/2004/07/LanmelioSDK.DataContracts")]
+    public class Reservation {
+    }
+
+    /// <summary>
+    /// Client of the MiniLanmelio service; its endpoint is the config's client endpoint for the
+    /// contract MiniLanmelio.IMiniLanmelio.
+    /// </summary>
+    public class MiniLanmelioClient : ClientBase<IMiniLanmelio> {
+        public long[] GetAvailableMapLocalities() {
+            return Channel.GetAvailableMapLocalities();
+        }
+
+        public MapLocality GetMaplocality(long id) {
+            return Channel.GetMaplocality(id);
+        }
+
+        public Dictionary<long, WorkstationStatus> GetMapLocalityWorkstationStatuses(long maplocId) {
+            return Channel.GetMapLocalityWorkstationStatuses(maplocId);
+        }
+    }
 }
