@@ -40,14 +40,14 @@ namespace OccupationMonitorLib.ProcessingStrategies
                     result[interval.Login.Hour] += ToSeconds(diffFirstHour);
                     result[interval.Logout.Hour] += ToSeconds(diffLastHour);
 
-                    // When login and logout fall in adjacent hours, or the same hour on different
-                    // days, the two partial parts already cover the interval, so the loop is
-                    // skipped.
+                    // When login and logout fall in adjacent hours, the two partial parts already
+                    // cover the interval, so the loop is skipped; the same hour on the next day
+                    // still has the hours between to add.
                     if ((interval.Logout.Hour - interval.Login.Hour + 24) % 24 <= 1)
                     {
                         if ((interval.Logout.Hour - interval.Login.Hour + 24) % 24 != 0)
                             continue;
-                        if ((interval.Login.Day + 1) % 24 != interval.Logout.Day)
+                        if (interval.Login.AddDays(1).Day != interval.Logout.Day)
                             continue;
                     }
 
