@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using System.ServiceModel;
+using MiniLanmelioStandIn;
+using Xunit;
+
+namespace OccupationMonitorLib.Tests
+{
+    /// <summary>
+    /// Serves a copy of the stand-in's shipped data file at the address of the test config's
+    /// client endpoint.
+    /// </summary>
+    public class StandInFixture : IDisposable
+    {
+        private ServiceHost host;
+
+        public string DataPath { get; private set; }
+
+        public StandInFixture()
+        {
+            DataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "standin-localities.xml");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "localities.xml"), DataPath, true);
+            host = Program.Start("http://localhost:8744/MiniLanmelio", DataPath);
+        }
+
+        public void Dispose()
+        {
+            host.Close();
+        }
+    }
+
+    [CollectionDefinition("StandIn")]
+    public class StandInCollection : ICollectionFixture<StandInFixture>
+    {
+    }
+}
