@@ -64,7 +64,7 @@ namespace OccupationMonitorLib.Processors
                             LogEntry(rootId, (long)child.Data, pcStatus.StatusValue);
                         }
                     }
-                    else if (mapObject.ObjectType == MapObjectType.Studyroom)
+                    else if (child.ObjectType == MapObjectType.Studyroom)
                     {
                         LogChildren(rootId, child, statuses);
                     }
