@@ -32,6 +32,7 @@ namespace OccupationMonitorLib
             logger = new ErrorLogger(Config.OccServiceErrorLogPath, "Querry Errors " + DateTime.Now.ToString("yyyy-MM-dd"), Config.EventLogSource);
             ImgsPaths.Initialize(Config.OccImagesPath);
             ConnectionSingleton.Instance.ConnectionString = Config.OracleConnString;
+            ConnectionSingleton.Instance.ProviderName = Config.OracleProviderName;
 
             // Creates any missing folder before first use; Directory.Exists keeps this repeatable
             // on every call.

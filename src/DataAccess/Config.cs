@@ -202,6 +202,17 @@ namespace OccupationMonitorLib.DataAccess
             }
         }
 
+        /// <summary>
+        /// ADO.NET provider (invariant name) of the Oracle connection string
+        /// </summary>
+        public static string OracleProviderName
+        {
+            get
+            {
+                return ConfigurationManager.ConnectionStrings["Oracle"].ProviderName;
+            }
+        }
+
 
         public static string ServiceHostAddress
         {

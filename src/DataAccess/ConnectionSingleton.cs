@@ -1,4 +1,5 @@
 using System;
+using System.Data.Common;
 
 
 namespace OccupationMonitorLib.DataAccess
@@ -19,6 +20,11 @@ namespace OccupationMonitorLib.DataAccess
         /// String for connecting to Oracle
         /// </summary>
         public string ConnectionString { get; set; }
+
+        /// <summary>
+        /// ADO.NET provider whose factory makes the connections
+        /// </summary>
+        public string ProviderName { get; set; }
                      
         /// <summary>
         /// Constructor
@@ -41,10 +47,19 @@ namespace OccupationMonitorLib.DataAccess
             }
         }
         
-        internal string Connection
+        /// <summary>
+        /// A new, open connection for ConnectionString, made by ProviderName's factory; the caller
+        /// disposes it.
+        /// </summary>
+        internal DbConnection Connection
         {
-            // Always returns an empty string, whatever ConnectionString holds.
-            get { return string.Empty; }
+            get
+            {
+                DbConnection connection = DbProviderFactories.GetFactory(ProviderName).CreateConnection();
+                connection.ConnectionString = ConnectionString;
+                connection.Open();
+                return connection;
+            }
         }
 
         private void Reconnect()

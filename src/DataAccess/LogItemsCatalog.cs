@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Linq;
 using OccupationMonitorLib.DataObjects;
+using OccupationMonitorLib.MiniLanmelio;
 
 namespace OccupationMonitorLib.DataAccess
 {
@@ -16,7 +18,18 @@ namespace OccupationMonitorLib.DataAccess
         /// </summary>
         /// <param name="item"> Data k uložení </param>
         internal void Create(LogItem item)
-        { }
+        {
+            using (DbConnection connection = ConnectionSingleton.Instance.Connection)
+            using (DbCommand command = connection.CreateCommand())
+            {
+                command.CommandText = "INSERT INTO LOG_ITEMS (ROOT_ID, PC_ID, LOG_TIME, STATE) VALUES (:rootId, :pcId, :logTime, :state)";
+                AddParameter(command, "rootId", item.RootId);
+                AddParameter(command, "pcId", item.PcId);
+                AddParameter(command, "logTime", item.Time);
+                AddParameter(command, "state", (int)item.State);
+                command.ExecuteNonQuery();
+            }
+        }
 
         /// <summary>
         /// Získání posledního záznamu o pc v dané lokalitě
@@ -26,8 +39,24 @@ namespace OccupationMonitorLib.DataAccess
         /// <returns></returns>
         internal LogItem GetLastLog(long rootId, long pcId)
         {
-            // Returns a new LogItem with default values whatever the arguments.
+            // A PC with no stored row gets a new LogItem with default values, so a first NotSet
+            // state is not stored.
             LogItem logItem = new LogItem();
+
+            using (DbConnection connection = ConnectionSingleton.Instance.Connection)
+            using (DbCommand command = connection.CreateCommand())
+            {
+                command.CommandText = "SELECT ROOT_ID, PC_ID, LOG_TIME, STATE FROM LOG_ITEMS WHERE ROOT_ID = :rootId AND PC_ID = :pcId ORDER BY LOG_TIME DESC";
+                AddParameter(command, "rootId", rootId);
+                AddParameter(command, "pcId", pcId);
+                using (DbDataReader reader = command.ExecuteReader())
+                {
+                    if (reader.Read())
+                    {
+                        logItem = ReadRow(reader);
+                    }
+                }
+            }
 
             return logItem;
         }
@@ -41,8 +70,24 @@ namespace OccupationMonitorLib.DataAccess
         /// <returns></returns>
         internal List<LogItem> GetItems(long rootId, DateTime from, DateTime to)
         {
-            // Returns an empty list for every range.
+            // Ordered by PC and then time, as IntervalsPreProcessors expects.
             List<LogItem> data = new List<LogItem>();
+
+            using (DbConnection connection = ConnectionSingleton.Instance.Connection)
+            using (DbCommand command = connection.CreateCommand())
+            {
+                command.CommandText = "SELECT ROOT_ID, PC_ID, LOG_TIME, STATE FROM LOG_ITEMS WHERE ROOT_ID = :rootId AND LOG_TIME BETWEEN :fromTime AND :toTime ORDER BY PC_ID, LOG_TIME";
+                AddParameter(command, "rootId", rootId);
+                AddParameter(command, "fromTime", from);
+                AddParameter(command, "toTime", to);
+                using (DbDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        data.Add(ReadRow(reader));
+                    }
+                }
+            }
 
             return data;
         }
@@ -51,11 +96,25 @@ namespace OccupationMonitorLib.DataAccess
         /// Načtení řádku s daty
         /// </summary>
         /// <returns></returns>
-        private static LogItem ReadRow()
+        private static LogItem ReadRow(DbDataReader reader)
         {
-            // Returns a LogItem with default values.
-            LogItem item = new LogItem();
+            LogItem item = new LogItem(
+                Convert.ToInt64(reader["ROOT_ID"]),
+                Convert.ToInt64(reader["PC_ID"]),
+                Convert.ToDateTime(reader["LOG_TIME"]),
+                (WorkstationStatusEnum)Convert.ToInt32(reader["STATE"]));
             return item;
+        }
+
+        /// <summary>
+        /// Adds a parameter that the command text names with a colon, as Oracle does.
+        /// </summary>
+        private static void AddParameter(DbCommand command, string name, object value)
+        {
+            DbParameter parameter = command.CreateParameter();
+            parameter.ParameterName = name;
+            parameter.Value = value;
+            command.Parameters.Add(parameter);
         }
     }
 }
