@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.ServiceModel;
+using System.Threading;
 using MiniLanmelioStandIn;
 using Xunit;
 
@@ -20,7 +21,11 @@ namespace OccupationMonitorLib.Tests
         {
             DataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "standin-localities.xml");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "localities.xml"), DataPath, true);
-            host = Program.Start("http://localhost:8744/MiniLanmelio", DataPath);
+            // Under Mono, opening a ServiceHost leaves an ambient transaction on the opening
+            // thread, which would keep the tests' database writes uncommitted.
+            Thread opener = new Thread(() => host = Program.Start("http://localhost:8744/MiniLanmelio", DataPath));
+            opener.Start();
+            opener.Join();
         }
 
         public void Dispose()
