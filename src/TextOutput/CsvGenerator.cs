@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using OccupationMonitorLib.MiniLanmelio;
 
@@ -19,7 +20,7 @@ namespace OccupationMonitorLib.TextOutput
             {
                 AddLines(ws, room.RootMapObject, lines);
             }
-            return string.Join("\n", lines);
+            return string.Join(Environment.NewLine, lines);
         }
 
         private void AddLines(Dictionary<long, WorkstationStatus> ws, MapObject room, List<string> lines)
