@@ -15,15 +15,13 @@ namespace OccupationMonitorLib.Tests
     {
         private ServiceHost host;
 
-        public string DataPath { get; private set; }
-
         public StandInFixture()
         {
-            DataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "standin-localities.xml");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "localities.xml"), DataPath, true);
+            string dataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "standin-localities.xml");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "localities.xml"), dataPath, true);
             // Under Mono, opening a ServiceHost leaves an ambient transaction on the opening
             // thread, which would keep the tests' database writes uncommitted.
-            Thread opener = new Thread(() => host = Program.Start("http://localhost:8744/MiniLanmelio", DataPath));
+            Thread opener = new Thread(() => host = Program.Start("http://localhost:8744/MiniLanmelio", dataPath));
             opener.Start();
             opener.Join();
         }
