@@ -2,7 +2,6 @@
 // from a plain XML data file.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.ServiceModel;
 using System.Xml.Linq;
@@ -112,8 +111,7 @@ namespace MiniLanmelioStandIn
 
         private static double Number(XElement element, string name)
         {
-            XAttribute attribute = element.Attribute(name);
-            return attribute == null ? 0 : double.Parse(attribute.Value, CultureInfo.InvariantCulture);
+            return (double?)element.Attribute(name) ?? 0;
         }
     }
 }
