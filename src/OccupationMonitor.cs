@@ -257,7 +257,7 @@ namespace OccupationMonitorLib
                 if (room.Children[j].ObjectType == MapObjectType.Workstation)
                 {
                     // Workstation Data holds the id that keys the status dictionary.
-                    if (ws.ContainsKey((long)room.Children[j].Data) && ws[(long)room.Children[j].Data].StatusValue == WorkstationStatusEnum.Free)
+                    if (room.Children[j].Data != null && ws.ContainsKey((long)room.Children[j].Data) && ws[(long)room.Children[j].Data].StatusValue == WorkstationStatusEnum.Free)
                     {
                         computersFree++;
                     }

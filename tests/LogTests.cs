@@ -26,6 +26,7 @@ namespace OccupationMonitorLib.Tests
             MapLocality ml;
             Dictionary<long, WorkstationStatus> ws;
             OccupationMonitorTests.Fetch(1, out ml, out ws);
+            OccupationMonitorTests.AddPcWithoutId(ml);
             DateTime start = DateTime.Now.AddMinutes(-1);
 
             monitor.LogState(ml, ws);

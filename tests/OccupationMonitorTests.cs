@@ -23,6 +23,15 @@ namespace OccupationMonitorLib.Tests
             }
         }
 
+        /// <summary>
+        /// Adds to the first study room a workstation whose Data (its id) is null.
+        /// </summary>
+        internal static void AddPcWithoutId(MapLocality ml)
+        {
+            MapObject room = ml.Studyrooms[0].RootMapObject;
+            room.Children = room.Children.Concat(new[] { new MapObject { ObjectType = MapObjectType.Workstation } }).ToArray();
+        }
+
         [Fact]
         public void GenerateImage_DrawsMapAndLegendWithStateColours()
         {
@@ -62,6 +71,7 @@ namespace OccupationMonitorLib.Tests
             MapLocality ml;
             Dictionary<long, WorkstationStatus> ws;
             Fetch(1, out ml, out ws);
+            AddPcWithoutId(ml);
 
             monitor.GenerateCsv(ml, ws);
 

@@ -50,7 +50,7 @@ namespace OccupationMonitorLib.Processors
                     {
                         // A workstation missing from the dictionary is logged as NotSet.
                         WorkstationStatus pcStatus = new WorkstationStatus();
-                        if (statuses.ContainsKey((long)child.Data))
+                        if (child.Data != null && statuses.ContainsKey((long)child.Data))
                         {
                             statuses.TryGetValue((long)child.Data, out pcStatus);
                         }

@@ -10,8 +10,8 @@ namespace OccupationMonitorLib.TextOutput
     class CsvGenerator
     {
         /// <summary>
-        /// One line "id;state" per workstation of every study room, nested ones included; a
-        /// workstation missing from ws is NotSet.
+        /// One line "id;state" per workstation with an id of every study room, nested ones
+        /// included; a workstation missing from ws is NotSet.
         /// </summary>
         internal string GetCsvData(MapLocality ml, Dictionary<long, WorkstationStatus> ws)
         {
@@ -27,7 +27,7 @@ namespace OccupationMonitorLib.TextOutput
         {
             foreach (MapObject child in room.Children)
             {
-                if (child.ObjectType == MapObjectType.Workstation)
+                if (child.ObjectType == MapObjectType.Workstation && child.Data != null)
                 {
                     long id = (long)child.Data;
                     WorkstationStatusEnum state = ws.ContainsKey(id) ? ws[id].StatusValue : WorkstationStatusEnum.NotSet;
