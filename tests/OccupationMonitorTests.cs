@@ -60,6 +60,16 @@ namespace OccupationMonitorLib.Tests
         }
 
         [Fact]
+        public void ImgsPaths_KeepsEachFileLockForLaterRequests()
+        {
+            object fileLock = ImgsPaths.GetPath(Config.OccImagesPath + "1.bmp");
+
+            new OccupationMonitor();
+
+            Assert.Same(fileLock, ImgsPaths.GetPath(Config.OccImagesPath + "1.bmp"));
+        }
+
+        [Fact]
         public void GetImagesFromFile_UnknownRoom_Faults()
         {
             Assert.Throws<FaultException>(() => monitor.GetImagesFromFile(999));

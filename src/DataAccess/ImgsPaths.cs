@@ -14,6 +14,10 @@ namespace OccupationMonitorLib.DataAccess
         /// </summary>
         private static Dictionary<string, object> _paths;
         private static string _imgDirectory;
+        /// <summary>
+        /// Guards _paths, which concurrent requests read and extend.
+        /// </summary>
+        private static readonly object _sync = new object();
 
         /// <summary>
         /// For a first time
@@ -22,10 +26,13 @@ namespace OccupationMonitorLib.DataAccess
         public static void Initialize(string dir)
         {
             // Must be called before GetPath, which otherwise throws NullReferenceException on the
-            // null dictionary.
-            _paths = new Dictionary<string, object>();
-            _imgDirectory = dir;
-            Actualize();
+            // null dictionary. Later calls keep the registered paths and their lock objects.
+            lock (_sync)
+            {
+                _paths = _paths ?? new Dictionary<string, object>();
+                _imgDirectory = dir;
+                Actualize();
+            }
         }
 
         /// <summary>
@@ -35,23 +42,26 @@ namespace OccupationMonitorLib.DataAccess
         /// <returns></returns>
         public static object GetPath(string path)
         {
-            // On a miss, re-reads the localities once before throwing, so newly added maps become
-            // known without a restart.
-            if (_paths.ContainsKey(path))
+            lock (_sync)
             {
-                return _paths[path];
-            }
-            else
-            {
-                Actualize();
+                // On a miss, re-reads the localities once before throwing, so newly added maps become
+                // known without a restart.
                 if (_paths.ContainsKey(path))
                 {
                     return _paths[path];
                 }
                 else
                 {
-                    throw new ArgumentException(string.Format("Path doesnt exist: {0}", path), "path");
-                } 
+                    Actualize();
+                    if (_paths.ContainsKey(path))
+                    {
+                        return _paths[path];
+                    }
+                    else
+                    {
+                        throw new ArgumentException(string.Format("Path doesnt exist: {0}", path), "path");
+                    } 
+                }
             }
         }
 
