@@ -38,6 +38,9 @@ namespace OccupationMonitorLib.Tests
             MapLocality ml;
             Dictionary<long, WorkstationStatus> ws;
             Fetch(1, out ml, out ws);
+            MapObject room = ml.Studyrooms[0].RootMapObject;
+            MapObject nested = room.Children.Single(c => c.ObjectType == MapObjectType.Studyroom);
+            nested.Children.Single(c => c.ObjectType == MapObjectType.Label).Data = "Studovna";
 
             monitor.GenerateImage(ml, ws);
 
@@ -45,11 +48,18 @@ namespace OccupationMonitorLib.Tests
             {
                 Assert.Equal((int)ml.Width, image.Width);
                 Assert.Equal((int)ml.Height + Config.OccLegendHeight, image.Height);
-                MapObject room = ml.Studyrooms[0].RootMapObject;
                 Assert.Equal(Color.Green.ToArgb(), TileCentre(image, room, 101));
                 Assert.Equal(Color.Red.ToArgb(), TileCentre(image, room, 102));
                 Assert.Equal(Color.Black.ToArgb(), TileCentre(image, room, 104));
+                // Same label, same frame: the nested room's corner, at its place inside the room,
+                // looks like the room's own.
+                Assert.Equal(Corner(image, (int)room.X, (int)room.Y), Corner(image, (int)(room.X + nested.X), (int)(room.Y + nested.Y)));
             }
+        }
+
+        private static int[] Corner(Bitmap image, int x, int y)
+        {
+            return Enumerable.Range(0, 90 * 25).Select(p => image.GetPixel(x + p % 90, y + p / 90).ToArgb()).ToArray();
         }
 
         private static int TileCentre(Bitmap image, MapObject room, long pcId)

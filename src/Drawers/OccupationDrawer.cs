@@ -156,12 +156,11 @@ namespace OccupationMonitorLib.Drawers
                     //Pokud jsou to mistnosti
                     else if (room.Children[i].ObjectType == MapObjectType.Studyroom)
                     {
-                        // A nested room is drawn at its own X/Y only, without adding the parent
-                        // room's position, unlike PCs and labels.
-                        g.DrawRectangle(pen, (int)(room.Children[i].X), (int)(room.Children[i].Y), (int)(room.Children[i].Width) - pen.Width, (int)(room.Children[i].Height) - pen.Width);
-                        // Only the immediate parent's X/Y is passed down, so deeper levels do not
-                        // add up every ancestor offset.
-                        DrawChildren(ws, room.Children[i], g, (int)(room.X), (int)(room.Y));
+                        // A nested room is placed like PCs and labels: its own X/Y plus the
+                        // room position plus the caller's offset.
+                        g.DrawRectangle(pen, (int)(room.Children[i].X) + (int)(room.X) + moveX, (int)(room.Children[i].Y) + (int)(room.Y) + moveY, (int)(room.Children[i].Width) - pen.Width, (int)(room.Children[i].Height) - pen.Width);
+                        // The offset passed down adds up every ancestor's X/Y.
+                        DrawChildren(ws, room.Children[i], g, (int)(room.X) + moveX, (int)(room.Y) + moveY);
                     }
                     //Pokud jsou to texty
                     else if (room.Children[i].ObjectType == MapObjectType.Label)
@@ -169,8 +168,8 @@ namespace OccupationMonitorLib.Drawers
                         using (Font font = new Font("Times New Roman", 12))
                         {
                             PointF point = new PointF();
-                            point.X = Convert.ToSingle(room.Children[i].X) + Convert.ToSingle(room.X);
-                            point.Y = Convert.ToSingle(room.Children[i].Y) + Convert.ToSingle(room.Y);
+                            point.X = Convert.ToSingle(room.Children[i].X) + Convert.ToSingle(room.X) + moveX;
+                            point.Y = Convert.ToSingle(room.Children[i].Y) + Convert.ToSingle(room.Y) + moveY;
                             // A label's text is the ToString of its Data.
                             string text = room.Children[i].Data.ToString();
 
