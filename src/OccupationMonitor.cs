@@ -319,10 +319,9 @@ namespace OccupationMonitorLib
             }
             else if (format == StatFormat.Months)
             {
-                // One year back on the same calendar day. If lastSunday is 29 February, the
-                // earlier year has no such date and this constructor throws.
-                start = new DateTime(lastSunday.Year - 1, lastSunday.Month, lastSunday.Day, lastSunday.Hour, lastSunday.Minute, lastSunday.Second);
-                logItems = logsGetter.GetLogs(roomId, new DateTime(lastSunday.Year - 1, lastSunday.Month, lastSunday.Day, lastSunday.Hour, lastSunday.Minute, lastSunday.Second), lastSunday);
+                // One year back on the same calendar day; 29 February becomes 28 February.
+                start = lastSunday.AddYears(-1);
+                logItems = logsGetter.GetLogs(roomId, lastSunday.AddYears(-1), lastSunday);
                 proc = new IntervalsProcessor(new ProcessToMonths());
                 drawerStat = new StatsDrawer(new DrawXAxisMonths(), Config.StatsImgPadding, Config.StatsAxisPartLength, Config.StatsPartSizeCoefficient, Config.StatsPenSize);
             }
