@@ -78,7 +78,7 @@ namespace OccupationMonitorLib.Drawers
                 g.DrawString(
                    time,
                    font,
-                   new SolidBrush(Color.LightSlateGray),
+                   Brushes.LightSlateGray,
                    point);
             }
         }
@@ -96,22 +96,22 @@ namespace OccupationMonitorLib.Drawers
                 // Centres the label against the inner square: with border 20 and pc 10 it sits 5 -
                 // 2 = 3 px below the row top.
                 point.Y = mlHeight + 10 + (borderLength - pcLength) / 2 - 2;
-                g.DrawString("PC Volný", font, new SolidBrush(Color.Black), point);
+                g.DrawString("PC Volný", font, Brushes.Black, point);
 
                 DrawPc(g, Color.Red, 10, mlHeight + 10 + borderLength);
                 point.X = 10 + borderLength;
                 point.Y = mlHeight + 10 + borderLength + (borderLength - pcLength) / 2 - 2;
-                g.DrawString("PC Obsazený", font, new SolidBrush(Color.Black), point);
+                g.DrawString("PC Obsazený", font, Brushes.Black, point);
 
                 DrawPc(g, Color.Blue, 10, mlHeight + 10 + 2 * borderLength);
                 point.X = 10 + borderLength;
                 point.Y = mlHeight + 10 + 2 * borderLength + (borderLength - pcLength) / 2 - 2;
-                g.DrawString("PC Vypnutý", font, new SolidBrush(Color.Black), point);
+                g.DrawString("PC Vypnutý", font, Brushes.Black, point);
 
                 DrawPc(g, Color.Black, 10, mlHeight + 10 + 3 * borderLength);
                 point.X = 10 + borderLength;
                 point.Y = mlHeight + 10 + 3 * borderLength + (borderLength - pcLength) / 2 - 2;
-                g.DrawString("Stav PC nedostupný", font, new SolidBrush(Color.Black), point);
+                g.DrawString("Stav PC nedostupný", font, Brushes.Black, point);
 
             }
 
@@ -176,7 +176,7 @@ namespace OccupationMonitorLib.Drawers
                             g.DrawString(
                                text,
                                font,
-                               new SolidBrush(Color.Black),
+                               Brushes.Black,
                                point);
                         }
                     }
@@ -194,11 +194,14 @@ namespace OccupationMonitorLib.Drawers
         private void DrawPc(Graphics g, Color color, int x, int y)
         {
             // Clears the whole tile first so map lines under it do not show through.
-            g.FillRectangle(new SolidBrush(Color.White), x, y, borderLength, borderLength);
+            g.FillRectangle(Brushes.White, x, y, borderLength, borderLength);
             // Centres the inner square: border 20, pc 10 gives a 5 px margin on every side.
             int border = (borderLength - pcLength) / 2;
 
-            g.FillRectangle(new SolidBrush(color), x + border, y + border, pcLength, pcLength);
+            using (SolidBrush brush = new SolidBrush(color))
+            {
+                g.FillRectangle(brush, x + border, y + border, pcLength, pcLength);
+            }
             g.DrawRectangle(pen, x + border, y + border, pcLength, pcLength);
         }
 

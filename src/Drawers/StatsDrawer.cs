@@ -37,9 +37,9 @@ namespace OccupationMonitorLib.Drawers
             {
                 using (Graphics g = Graphics.FromImage(image))
                 {
-                    g.FillRectangle(new SolidBrush(Color.White), 0, 0, width, height);
+                    g.FillRectangle(Brushes.White, 0, 0, width, height);
                     g.FillRectangle(
-                        new SolidBrush(Color.LightBlue),
+                        Brushes.LightBlue,
                         statsPadding,
                         statsPadding,
                         width - statsPadding - statsPadding,
@@ -71,7 +71,7 @@ namespace OccupationMonitorLib.Drawers
                 g.DrawString(
                    text,
                    font,
-                   new SolidBrush(Color.LightSlateGray),
+                   Brushes.LightSlateGray,
                    point);
             }
         }
@@ -122,7 +122,7 @@ namespace OccupationMonitorLib.Drawers
             // Bar height: 400 - 120 + 20 = 300, which reaches the bottom of the plot area.
             float statHeight = maxHeight - height + statsPadding;
 
-            g.FillRectangle(new SolidBrush(Color.Green), x + statsPadding, height, statWidth, statHeight);
+            g.FillRectangle(Brushes.Green, x + statsPadding, height, statWidth, statHeight);
             g.DrawRectangle(pen, x + statsPadding, height, statWidth, statHeight);
         }
 
@@ -136,7 +136,7 @@ namespace OccupationMonitorLib.Drawers
                 g.DrawString(
                    text,
                    font,
-                   new SolidBrush(Color.Black),
+                   Brushes.Black,
                    point);
             }
         }

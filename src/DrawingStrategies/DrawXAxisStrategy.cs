@@ -23,7 +23,7 @@ namespace OccupationMonitorLib.DrawingStrategies
                 g.DrawString(
                    text,
                    font,
-                   new SolidBrush(Color.Black),
+                   Brushes.Black,
                    point);
             }
         }
