@@ -44,8 +44,8 @@ namespace OccupationMonitorLib.DataAccess
         {
             lock (_sync)
             {
-                // On a miss, re-reads the localities once before throwing, so newly added maps become
-                // known without a restart.
+                // On a miss, re-reads the localities once before throwing, so newly added maps
+                // become known without a restart.
                 if (_paths.ContainsKey(path))
                 {
                     return _paths[path];
