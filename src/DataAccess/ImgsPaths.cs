@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using OccupationMonitorLib.MiniLanmelio;
 
 namespace OccupationMonitorLib.DataAccess
 {
@@ -72,14 +73,14 @@ namespace OccupationMonitorLib.DataAccess
         {
             // Calls the service for every locality; a service failure propagates to the caller of
             // Initialize or GetPath.
-            using (OccupationMonitorLib.MiniLanmelio.MiniLanmelioClient v2 = new OccupationMonitorLib.MiniLanmelio.MiniLanmelioClient())
+            using (MiniLanmelioClient client = new MiniLanmelioClient())
             {
-                OccupationMonitorLib.MiniLanmelio.MapLocality loc;
-                long[] locIds = v2.GetAvailableMapLocalities();
+                MapLocality loc;
+                long[] locIds = client.GetAvailableMapLocalities();
                 string imgPath;
                 for (int i = 0; i < locIds.Length; i++)
                 {
-                    loc = v2.GetMaplocality(locIds[i]);
+                    loc = client.GetMaplocality(locIds[i]);
                     if (loc != null)
                     {
                         // File name is the directory text plus the locality id plus ".bmp", so the
