@@ -28,8 +28,7 @@ namespace OccupationMonitorLib.Processors
                 {
                     if (room.RootMapObject != null)
                     {
-                        MapObject room1 = room.RootMapObject;
-                        LogChildren(rootId, room1, statuses);
+                        LogChildren(rootId, room.RootMapObject, statuses);
                     }
                 }
             }
