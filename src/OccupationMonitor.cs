@@ -143,10 +143,10 @@ namespace OccupationMonitorLib
             Dictionary<long, WorkstationStatus> ws;
             try
             {
-                using (MiniLanmelioClient Client = new MiniLanmelioClient())
+                using (MiniLanmelioClient client = new MiniLanmelioClient())
                 {
-                    ml = Client.GetMaplocality(roomId);
-                    ws = Client.GetMapLocalityWorkstationStatuses(roomId);
+                    ml = client.GetMaplocality(roomId);
+                    ws = client.GetMapLocalityWorkstationStatuses(roomId);
                 }
 
             }
@@ -389,10 +389,10 @@ namespace OccupationMonitorLib
 
         private void GetDataFromLanmelio(long roomId, out MapLocality ml, out Dictionary<long, WorkstationStatus> ws)
         {
-            using (MiniLanmelioClient Client = new MiniLanmelioClient())
+            using (MiniLanmelioClient client = new MiniLanmelioClient())
             {
-                ml = Client.GetMaplocality(roomId);
-                ws = Client.GetMapLocalityWorkstationStatuses(roomId);
+                ml = client.GetMaplocality(roomId);
+                ws = client.GetMapLocalityWorkstationStatuses(roomId);
             }
         }
 
