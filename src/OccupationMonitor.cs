@@ -117,9 +117,9 @@ namespace OccupationMonitorLib
                 List<DataObjects.OccupationInterval> intervals = intPre.ProcessLogs(logItems, to);
                 // The percentages divide by the room's computer count; a room with no workstations
                 // gives a zero divisor.
-                float[] result1 = processor.ProcessToPercents(GetPcsCount(roomId), intervals);
+                float[] percents = processor.ProcessToPercents(GetPcsCount(roomId), intervals);
 
-                using (Image img = drawer.DrawStatistics(result1, Config.StatsImgWidth, Config.StatsImgHeight, from, to))
+                using (Image img = drawer.DrawStatistics(percents, Config.StatsImgWidth, Config.StatsImgHeight, from, to))
                 {
                     return ConvertToByte(img);
                 }
