@@ -236,8 +236,8 @@ namespace OccupationMonitorLib
 
         public void LogState(MapLocality ml, Dictionary<long, WorkstationStatus> ws)
         {
-            MapLocalityProcessor logger = new MapLocalityProcessor();
-            logger.LogState(ml, ws);
+            MapLocalityProcessor processor = new MapLocalityProcessor();
+            processor.LogState(ml, ws);
         }
 
         #endregion
