@@ -69,11 +69,11 @@ namespace OccupationMonitorLib.ProcessingStrategies
         {
             if (interval.Login.Day == DateTime.DaysInMonth(interval.Login.Year, interval.Login.Month) && interval.Login.Hour == 23)
             {
-                                if (interval.Login.Month == 12) return new DateTime(interval.Login.Year+1, 1, 1, 0, 0, 0);
+                if (interval.Login.Month == 12) return new DateTime(interval.Login.Year+1, 1, 1, 0, 0, 0);
                 return new DateTime(interval.Login.Year, interval.Login.Month + 1, 1, 0, 0, 0);
             }
-                     if (interval.Login.Hour != 23) return new DateTime(interval.Login.Year, interval.Login.Month, interval.Login.Day, (interval.Login.Hour + 1) % 24, 0, 0);
-                       return new DateTime(interval.Login.Year, interval.Login.Month, interval.Login.Day+1, 0, 0, 0);
+            if (interval.Login.Hour != 23) return new DateTime(interval.Login.Year, interval.Login.Month, interval.Login.Day, (interval.Login.Hour + 1) % 24, 0, 0);
+            return new DateTime(interval.Login.Year, interval.Login.Month, interval.Login.Day+1, 0, 0, 0);
         }
     }
 }
