@@ -86,9 +86,9 @@ namespace OccupationMonitorLib.Drawers
             {
                 // The shared pen is recoloured for the grid and then set back to black, so later
                 // drawing still uses black.
-                pen.Color = System.Drawing.Color.LightSlateGray;
+                pen.Color = Color.LightSlateGray;
                 g.DrawLine(pen, statsPadding, i * partLength + statsPadding, width - pen.Width, i * partLength + statsPadding );
-                pen.Color = System.Drawing.Color.Black;
+                pen.Color = Color.Black;
 
                 // Labels start 30 px to the left of the plot, so the padding must be at least that
                 // wide for them to show.
