@@ -26,17 +26,17 @@ namespace OccupationMonitorLib.DataAccess
         /// <summary>
         /// Konstruktor
         /// </summary>
-        /// <param name="p"> cesta k souboru</param>
+        /// <param name="path"> cesta k souboru</param>
         /// <param name="prefix">Jmeno service</param>
         public ErrorLogger(
-            string p,
+            string path,
             string prefix,
             string logSource)
         {
             // Per-instance lock, so only writes through the same logger are serialised; separate
             // loggers pointing at one file can interleave.
             _locker = new object();
-            _path = p;
+            _path = path;
             _eventLogSource = logSource;
             Regex rgx = new Regex("[^a-zA-Z0-9]");
             // Keeps only ASCII letters and digits so the service name is usable as a file name;
