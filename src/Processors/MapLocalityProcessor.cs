@@ -45,11 +45,11 @@ namespace OccupationMonitorLib.Processors
             {
                 if (child != null)
                 {
-                    if (child.ObjectType == MapObjectType.Workstation)
+                    if (child.ObjectType == MapObjectType.Workstation && child.Data != null)
                     {
                         // A workstation missing from the dictionary is logged as NotSet.
                         WorkstationStatus pcStatus = new WorkstationStatus();
-                        if (child.Data != null && statuses.ContainsKey((long)child.Data))
+                        if (statuses.ContainsKey((long)child.Data))
                         {
                             statuses.TryGetValue((long)child.Data, out pcStatus);
                         }
@@ -58,10 +58,7 @@ namespace OccupationMonitorLib.Processors
                             pcStatus.StatusValue = WorkstationStatusEnum.NotSet;
                         }
 
-                        if (child.Data != null)
-                        {
-                            LogEntry(rootId, (long)child.Data, pcStatus.StatusValue);
-                        }
+                        LogEntry(rootId, (long)child.Data, pcStatus.StatusValue);
                     }
                     else if (child.ObjectType == MapObjectType.Studyroom)
                     {
